@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace UsbChargeSetting
+{
+    public partial class App : Application
+    {
+    }
+}
