@@ -178,8 +178,8 @@ namespace UsbChargeSetting
 
             bMouseDown = false;
             // This snaps to the nearer end. With Width 30, a release at 16 goes to 30, and a
-            // release at 15 goes back to 0.
-            if (currentPosition > btSwitch.Width / 2)
+            // release at 15 goes back to 0. Mirrored, the midpoint is shifted by 10 as well (25).
+            if (currentPosition > btSwitch.Width / 2 + (iLocLan == 600 ? 10 : 0))
             {
                 position = btSwitch.Width;
                 if (!IsOn && Switched != null)
@@ -211,7 +211,7 @@ namespace UsbChargeSetting
                 {
                     position = 10;
                 }
-                if (currentPosition == btSwitch.Width + 10 || currentPosition > btSwitch.Width / 2)
+                if (currentPosition == btSwitch.Width + 10 || currentPosition > btSwitch.Width / 2 + 10)
                 {
                     position = position + 10;
                 }
@@ -519,6 +519,7 @@ namespace UsbChargeSetting
             if (Process.GetProcessesByName(Process.GetCurrentProcess().ProcessName).Length > 1)
             {
                 Close();
+                return;
             }
             // The application base is used directly as a prefix for the ini and image file names,
             // with no separator added.
@@ -841,7 +842,7 @@ namespace UsbChargeSetting
                             str1 = ReadString("UsbChargeStatus", "S1", "");
                             // Only "1" restores AC. Any other number restores AC+battery. Text
                             // that is not a number throws, and the catch at the end of this method
-                            // shows the message and closes the window.
+                            // shows that error and closes the window.
                             int iSet = Convert.ToInt32(str1);
                             if (iSet == 1)
                             {
@@ -874,9 +875,14 @@ namespace UsbChargeSetting
                     Close();
                 }
             }
-            catch
+            catch (ManagementException)
             {
                 MessageBox.Show("Can't get WMI BRIVERIAManagement object", "Usbcharge+");
+                Close();
+            }
+            catch (Exception err)
+            {
+                MessageBox.Show(err.Message, "Usbcharge+");
                 Close();
             }
         }
@@ -893,20 +899,20 @@ namespace UsbChargeSetting
             if (RadioAC.IsChecked == true)
             {
                 ImageBrush ib = new ImageBrush();
-                ib.ImageSource = new BitmapImage(new Uri(strpath, UriKind.Relative));
+                ib.ImageSource = new BitmapImage(new Uri(strpath, UriKind.Absolute));
                 RadioAC.Background = ib;
 
                 ImageBrush ib1 = new ImageBrush();
-                ib1.ImageSource = new BitmapImage(new Uri(strpath1, UriKind.Relative));
+                ib1.ImageSource = new BitmapImage(new Uri(strpath1, UriKind.Absolute));
                 RadioACDC.Background = ib1;
             }
             else
             {
                 ImageBrush ib = new ImageBrush();
-                ib.ImageSource = new BitmapImage(new Uri(strpath1, UriKind.Relative));
+                ib.ImageSource = new BitmapImage(new Uri(strpath1, UriKind.Absolute));
                 RadioAC.Background = ib;
                 ImageBrush ib1 = new ImageBrush();
-                ib1.ImageSource = new BitmapImage(new Uri(strpath2, UriKind.Relative));
+                ib1.ImageSource = new BitmapImage(new Uri(strpath2, UriKind.Absolute));
                 RadioACDC.Background = ib1;
             }
            
@@ -922,19 +928,19 @@ namespace UsbChargeSetting
             if (RadioAC.IsChecked == true)
             {
                 ImageBrush ib = new ImageBrush();
-                ib.ImageSource = new BitmapImage(new Uri(strpath, UriKind.Relative));
+                ib.ImageSource = new BitmapImage(new Uri(strpath, UriKind.Absolute));
                 RadioAC.Background = ib;
                 ImageBrush ib1 = new ImageBrush();
-                ib1.ImageSource = new BitmapImage(new Uri(strpath2, UriKind.Relative));
+                ib1.ImageSource = new BitmapImage(new Uri(strpath2, UriKind.Absolute));
                 RadioACDC.Background = ib1;
             }
             else
             {
                 ImageBrush ib = new ImageBrush();
-                ib.ImageSource = new BitmapImage(new Uri(strpath2, UriKind.Relative));
+                ib.ImageSource = new BitmapImage(new Uri(strpath2, UriKind.Absolute));
                 RadioAC.Background = ib;
                 ImageBrush ib1 = new ImageBrush();
-                ib1.ImageSource = new BitmapImage(new Uri(strpath, UriKind.Relative));
+                ib1.ImageSource = new BitmapImage(new Uri(strpath, UriKind.Absolute));
                 RadioACDC.Background = ib1;
             }
 
@@ -1046,8 +1052,7 @@ namespace UsbChargeSetting
             if (!bIsEnable)
             {
                 bIsClickOk = false;
-                // Every enter and leave adds another subscription. All copies only read
-                // bIsClickOk, so they all make the same decision.
+                // Leaving a radio removes this subscription again, so at most one is held.
                 this.PreviewMouseLeftButtonDown += new MouseButtonEventHandler(Window1_PreviewMouseLeftButtonDown);
             }
         }
@@ -1074,9 +1079,10 @@ namespace UsbChargeSetting
 
         private void RadioAC_MouseLeave(object sender, MouseEventArgs e)
         {
-            // Leaving a radio lets clicks through again everywhere in the window.
+            // Leaving a radio lets clicks through again everywhere in the window and removes the
+            // handler that entering added.
             bIsClickOk = true;
-            this.PreviewMouseLeftButtonDown += new MouseButtonEventHandler(Window1_PreviewMouseLeftButtonDown);
+            this.PreviewMouseLeftButtonDown -= new MouseButtonEventHandler(Window1_PreviewMouseLeftButtonDown);
 
         }
 
@@ -1093,7 +1099,7 @@ namespace UsbChargeSetting
         {
             RadioACOrDcImg();
             bIsClickOk = true;
-            this.PreviewMouseLeftButtonDown += new MouseButtonEventHandler(Window1_PreviewMouseLeftButtonDown);
+            this.PreviewMouseLeftButtonDown -= new MouseButtonEventHandler(Window1_PreviewMouseLeftButtonDown);
         }
 
         private void Image_ImageFailed(object sender, ExceptionRoutedEventArgs e)
@@ -1107,14 +1113,15 @@ namespace UsbChargeSetting
         }
 
         /// <summary>
-        /// bk toggles the charging state using bIsOpen, not the knob position. Turning off animates
-        /// from wherever the knob is. Turning on always animates from the far end.
+        /// bk toggles the charging state using bIsOpen, not the knob position. Both ways animate
+        /// from where the knob rests; when off, that is always the far end.
         /// </summary>
         private void bk_Click(object sender, RoutedEventArgs e)
         {
             if (bIsOpen)
             {
                 bIsEnable = false;
+                currentPosition = position;
                 position = btSwitch.Width;
 
                 if (iLocLan == 600)
@@ -1132,7 +1139,7 @@ namespace UsbChargeSetting
             else
             {
                 bIsEnable = true;
-                currentPosition = btSwitch.Width;
+                currentPosition = position;
                 position = 0;
                 if (iLocLan == 600)
                 {
