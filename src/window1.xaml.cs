@@ -132,13 +132,13 @@ namespace UsbChargeSetting
                 if (iLocLan == 600)
                 {
                     currentPosition = position - shift;
-                    if (currentPosition < 10)
+                    if (currentPosition < FirstPos)
                     {
-                        currentPosition = 10;
+                        currentPosition = FirstPos;
                     }
-                    if (currentPosition - 10 > btSwitch.Width)
+                    if (currentPosition - FirstPos > btSwitch.Width)
                     {
-                        currentPosition = btSwitch.Width + 10;
+                        currentPosition = btSwitch.Width + FirstPos;
                     }
                 }
                 else
@@ -179,7 +179,7 @@ namespace UsbChargeSetting
             bMouseDown = false;
             // This snaps to the nearer end. With Width 30, a release at 16 goes to 30, and a
             // release at 15 goes back to 0. Mirrored, the midpoint is shifted by 10 as well (25).
-            if (currentPosition > btSwitch.Width / 2 + (iLocLan == 600 ? 10 : 0))
+            if (currentPosition > btSwitch.Width / 2 + (iLocLan == 600 ? FirstPos : 0))
             {
                 position = btSwitch.Width;
                 if (!IsOn && Switched != null)
@@ -209,11 +209,11 @@ namespace UsbChargeSetting
             {
                 if (position == 0)
                 {
-                    position = 10;
+                    position = FirstPos;
                 }
-                if (currentPosition == btSwitch.Width + 10 || currentPosition > btSwitch.Width / 2 + 10)
+                if (currentPosition == btSwitch.Width + FirstPos || currentPosition > btSwitch.Width / 2 + FirstPos)
                 {
-                    position = position + 10;
+                    position = position + FirstPos;
                 }
             }
 
@@ -226,7 +226,7 @@ namespace UsbChargeSetting
             // any change here must keep both in step.
             if (iLocLan == 600)
             {
-                if (position == 10)
+                if (position == FirstPos)
                 {
                     ChargeTo_BtnON();
                     bIsOpen = true;
@@ -961,7 +961,7 @@ namespace UsbChargeSetting
 
             if (iLocLan == 600)
             {
-                position = position + 10;
+                position = position + FirstPos;
             }
             TranslateTransform tran = new TranslateTransform(currentPosition, 0);
             btSwitch.RenderTransform = tran;
@@ -1126,7 +1126,7 @@ namespace UsbChargeSetting
 
                 if (iLocLan == 600)
                 {
-                    position = position + 10;
+                    position = position + FirstPos;
                 }
 
                 TranslateTransform tran = new TranslateTransform(currentPosition, 0);
@@ -1143,7 +1143,7 @@ namespace UsbChargeSetting
                 position = 0;
                 if (iLocLan == 600)
                 {
-                    position = position + 10;
+                    position = position + FirstPos;
                 }
 
                 TranslateTransform tran = new TranslateTransform(currentPosition, 0);
