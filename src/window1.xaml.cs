@@ -817,7 +817,7 @@ namespace UsbChargeSetting
                     {
                         if (cc0 == 1)
                         {
-                            RadioACSetEnable(true);
+                            RadioACSetChecked(true);
                             RadioACOrDcImg();
                             // This sends the current mode back to the firmware at startup, so the
                             // firmware and the selected radio start out in agreement.
@@ -826,7 +826,7 @@ namespace UsbChargeSetting
                         
                         else if (cc0 == 3)
                         {
-                            RadioACDCSetEnable(true);
+                            RadioACDCSetChecked(true);
                             RadioACOrDcImg();
                             SetACDCWmi();
                         }
@@ -848,7 +848,7 @@ namespace UsbChargeSetting
                             {
                                 RadioDisable();
 
-                                RadioACSetEnable(true);
+                                RadioACSetChecked(true);
 
                                 RadioACOrDcImg();
                             }
@@ -856,7 +856,7 @@ namespace UsbChargeSetting
                             {
                                 RadioDisable();
 
-                                RadioACDCSetEnable(true);
+                                RadioACDCSetChecked(true);
 
                                 RadioACOrDcImg();
                             }
@@ -969,27 +969,27 @@ namespace UsbChargeSetting
             tran.BeginAnimation(TranslateTransform.XProperty, anim);
         }
 
-        public void RadioACDCSetEnable(bool bIsTrue)
+        public void RadioACDCSetChecked(bool bIsChecked)
         {
-            if (bIsTrue)
+            if (bIsChecked)
             {
-                RadioACDC.IsChecked = new Nullable<bool>(true);
+                RadioACDC.IsChecked = true;
             }
             else
             {
-                RadioACDC.IsChecked = new Nullable<bool>(false);
+                RadioACDC.IsChecked = false;
             }
         }
 
-        public void RadioACSetEnable(bool bIsTrue)
+        public void RadioACSetChecked(bool bIsChecked)
         {
-            if (bIsTrue)
+            if (bIsChecked)
             {
-                RadioAC.IsChecked = new Nullable<bool>(true);
+                RadioAC.IsChecked = true;
             }
             else
             {
-                RadioAC.IsChecked = new Nullable<bool>(false);
+                RadioAC.IsChecked = false;
             }
 
         }
