@@ -228,7 +228,7 @@ namespace UsbChargeSetting
             {
                 if (position == FirstPos)
                 {
-                    ChargeTo_BtnON();
+                    ChangeTo_BtnOn();
                     bIsOpen = true;
                 }
                 else
@@ -239,7 +239,7 @@ namespace UsbChargeSetting
             }
             else if (position == 0)
             {
-                ChargeTo_BtnON();
+                ChangeTo_BtnOn();
                 bIsOpen = true;
             }
             else
@@ -1003,7 +1003,7 @@ namespace UsbChargeSetting
         /// This re-enables the radios and sends the checked mode. If neither radio is checked,
         /// nothing is sent.
         /// </summary>
-        private void ChargeTo_BtnON()
+        private void ChangeTo_BtnOn()
         {
             bIsEnable = true;
             RadioAC.IsEnabled = true;
@@ -1153,7 +1153,7 @@ namespace UsbChargeSetting
                
 
                 bIsOpen = true;
-                ChargeTo_BtnON();
+                ChangeTo_BtnOn();
             }
            
         }
