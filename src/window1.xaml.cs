@@ -526,10 +526,8 @@ namespace UsbChargeSetting
             strPath = AppDomain.CurrentDomain.SetupInformation.ApplicationBase;
             
             iLocLan = LoadLocaleLanguageNet();
-            string strOnTxb = ReadString(iLocLan.ToString(), "S9", "");
-            OnTxb.Text = strOnTxb;
-            string strOffTxb = ReadString(iLocLan.ToString(), "S10", "");
-            OffTxb.Text = strOffTxb;
+            OnTxb.Text = ReadString(iLocLan.ToString(), "S9", "");
+            OffTxb.Text = ReadString(iLocLan.ToString(), "S10", "");
             // Smaller font sizes for some sections let the longer translated labels fit the fixed
             // layout.
             if (iLocLan == 206)
@@ -538,8 +536,7 @@ namespace UsbChargeSetting
                 OffTxb.FontSize = 11;
             }
 
-            string strRadioAC = ReadString(iLocLan.ToString(), "S11", "");
-            RadioAC.Content = strRadioAC;
+            RadioAC.Content = ReadString(iLocLan.ToString(), "S11", "");
             if (iLocLan == 301)
             {
                 RadioAC.FontSize = 11;
@@ -552,8 +549,7 @@ namespace UsbChargeSetting
                 RadioACDC.FontSize = 10;
             }
 
-            string strRadioACDC = ReadString(iLocLan.ToString(), "S12", "");
-            RadioACDC.Content = strRadioACDC;
+            RadioACDC.Content = ReadString(iLocLan.ToString(), "S12", "");
 
             string strLocal="";
             string strLocal1 = "";
@@ -640,12 +636,9 @@ namespace UsbChargeSetting
             para0.Inlines.Add(run203);
 
             Run run505;
-            string strTmp1;
             if (iLocLan == 103 || iLocLan == 106)
             {
-                strTmp1 = "";
-                strTmp1 = ReadString(iLocLan.ToString(), "S25", "");
-                run505 = new Run(strTmp1);
+                run505 = new Run(ReadString(iLocLan.ToString(), "S25", ""));
                 para0.Inlines.Add(run505);
             }
             
@@ -838,8 +831,7 @@ namespace UsbChargeSetting
                             // false, so the next bk click turns charging on.
                             bIsOpen = false;
                             bIsFirstOff = true;
-                            string str1 = "";
-                            str1 = ReadString("UsbChargeStatus", "S1", "");
+                            string str1 = ReadString("UsbChargeStatus", "S1", "");
                             // Only "1" restores AC. Any other number restores AC+battery. Text
                             // that is not a number throws, and the catch at the end of this method
                             // shows that error and closes the window.
