@@ -885,26 +885,26 @@ namespace UsbChargeSetting
         /// </summary>
         private void RadioACOrDcImg()
         {
-            String strpath = strPath + "img\\select_disable.png";
-            String strpath1 = strPath + "img\\unselect_disable.png";
-            String strpath2 = strPath + "img\\unselect_normal.png";
+            String strSelectDisable = strPath + "img\\select_disable.png";
+            String strUnselectDisable = strPath + "img\\unselect_disable.png";
+            String strUnselectNormal = strPath + "img\\unselect_normal.png";
             if (RadioAC.IsChecked == true)
             {
                 ImageBrush ib = new ImageBrush();
-                ib.ImageSource = new BitmapImage(new Uri(strpath, UriKind.Absolute));
+                ib.ImageSource = new BitmapImage(new Uri(strSelectDisable, UriKind.Absolute));
                 RadioAC.Background = ib;
 
                 ImageBrush ib1 = new ImageBrush();
-                ib1.ImageSource = new BitmapImage(new Uri(strpath1, UriKind.Absolute));
+                ib1.ImageSource = new BitmapImage(new Uri(strUnselectDisable, UriKind.Absolute));
                 RadioACDC.Background = ib1;
             }
             else
             {
                 ImageBrush ib = new ImageBrush();
-                ib.ImageSource = new BitmapImage(new Uri(strpath1, UriKind.Absolute));
+                ib.ImageSource = new BitmapImage(new Uri(strUnselectDisable, UriKind.Absolute));
                 RadioAC.Background = ib;
                 ImageBrush ib1 = new ImageBrush();
-                ib1.ImageSource = new BitmapImage(new Uri(strpath2, UriKind.Absolute));
+                ib1.ImageSource = new BitmapImage(new Uri(strUnselectNormal, UriKind.Absolute));
                 RadioACDC.Background = ib1;
             }
            
@@ -915,24 +915,24 @@ namespace UsbChargeSetting
         /// </summary>
         private void RadioAcOrDcOverImg()
         {
-            String strpath = strPath + "img\\select_over.png";
-            String strpath2 = strPath + "img\\unselect_over.png";
+            String strSelectOver = strPath + "img\\select_over.png";
+            String strUnselectOver = strPath + "img\\unselect_over.png";
             if (RadioAC.IsChecked == true)
             {
                 ImageBrush ib = new ImageBrush();
-                ib.ImageSource = new BitmapImage(new Uri(strpath, UriKind.Absolute));
+                ib.ImageSource = new BitmapImage(new Uri(strSelectOver, UriKind.Absolute));
                 RadioAC.Background = ib;
                 ImageBrush ib1 = new ImageBrush();
-                ib1.ImageSource = new BitmapImage(new Uri(strpath2, UriKind.Absolute));
+                ib1.ImageSource = new BitmapImage(new Uri(strUnselectOver, UriKind.Absolute));
                 RadioACDC.Background = ib1;
             }
             else
             {
                 ImageBrush ib = new ImageBrush();
-                ib.ImageSource = new BitmapImage(new Uri(strpath2, UriKind.Absolute));
+                ib.ImageSource = new BitmapImage(new Uri(strUnselectOver, UriKind.Absolute));
                 RadioAC.Background = ib;
                 ImageBrush ib1 = new ImageBrush();
-                ib1.ImageSource = new BitmapImage(new Uri(strpath, UriKind.Absolute));
+                ib1.ImageSource = new BitmapImage(new Uri(strSelectOver, UriKind.Absolute));
                 RadioACDC.Background = ib1;
             }
 
