@@ -913,7 +913,7 @@ namespace UsbChargeSetting
         /// <summary>
         /// These are the hover images, chosen by which radio is checked.
         /// </summary>
-        private void RadioAcOrDcOverImg()
+        private void RadioACOrDcOverImg()
         {
             String strSelectOver = strPath + "img\\select_over.png";
             String strUnselectOver = strPath + "img\\unselect_over.png";
@@ -1037,7 +1037,7 @@ namespace UsbChargeSetting
 
         private void RadioAC_MouseEnter(object sender, MouseEventArgs e)
         {
-            RadioAcOrDcOverImg();
+            RadioACOrDcOverImg();
 
             // While charging is off, entering a radio arms the window-wide handler, which swallows
             // left clicks so the choice cannot be changed.
@@ -1080,7 +1080,7 @@ namespace UsbChargeSetting
 
         private void RadioACDC_MouseEnter(object sender, MouseEventArgs e)
         {
-            RadioAcOrDcOverImg();
+            RadioACOrDcOverImg();
             if (!bIsEnable)
             {
                 bIsClickOk = false;
