@@ -790,25 +790,25 @@ namespace UsbChargeSetting
                     ManagementBaseObject InPar1 = mgmt.GetMethodParameters("device_status");
                     InPar1["device_id"]=393249;
                     ManagementBaseObject OutPar = mgmt.InvokeMethod("device_status",InPar1,null);
-                    UInt32 cc = Convert.ToUInt32(OutPar["ctrl_param"].ToString());
+                    UInt32 uCtrlParam = Convert.ToUInt32(OutPar["ctrl_param"].ToString());
 
-                    // Worked example: a ctrl_param of 0x00010003 gives cc0 = 3 and cc1 = 1, so the
-                    // status counts as valid and the mode is AC+battery. Any other bits are
+                    // Worked example: a ctrl_param of 0x00010003 gives uMode = 3 and uValid = 1, so
+                    // the status counts as valid and the mode is AC+battery. Any other bits are
                     // ignored by the two masks.
-                    uint cc0=cc & 0xff;   //低字节 0 离线模式，1 AC，3 ACDC              
-                    uint cc1 = (cc>>16) & 0x01 ;   //第16位 0 未知错误，1 正常判断UI
+                    uint uMode=uCtrlParam & 0xff;   //低字节 0 离线模式，1 AC，3 ACDC              
+                    uint uValid = (uCtrlParam>>16) & 0x01 ;   //第16位 0 未知错误，1 正常判断UI
 
-                    // After the mask, cc1 can only be 0 or 1.
-                    if (cc1 == 0)
+                    // After the mask, uValid can only be 0 or 1.
+                    if (uValid == 0)
                     {
                         // This message is shown when bit 16 of the status is clear. The window
                         // then closes without changing the firmware.
                         MessageBox.Show("Can't get WMI UsbCharge status","Usbcharge+");
                         Close();                        
                     }
-                    else if (cc1 == 1)
+                    else if (uValid == 1)
                     {
-                        if (cc0 == 1)
+                        if (uMode == 1)
                         {
                             RadioACSetChecked(true);
                             RadioACOrDcImg();
@@ -817,14 +817,14 @@ namespace UsbChargeSetting
                             SetACWmi();
                         }
                         
-                        else if (cc0 == 3)
+                        else if (uMode == 3)
                         {
                             RadioACDCSetChecked(true);
                             RadioACOrDcImg();
                             SetACDCWmi();
                         }
                         
-                        else if (cc0 == 0)
+                        else if (uMode == 0)
                         {
                             // When the firmware reports off, the radio choice comes from the
                             // choice saved in the ini file, not from the firmware. bIsOpen is
