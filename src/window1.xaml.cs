@@ -1110,10 +1110,10 @@ namespace UsbChargeSetting
         /// </summary>
         private void bk_Click(object sender, RoutedEventArgs e)
         {
+            currentPosition = position;
             if (bIsOpen)
             {
                 bIsEnable = false;
-                currentPosition = position;
                 position = btSwitch.Width;
 
                 if (iLocLan == 600)
@@ -1131,7 +1131,6 @@ namespace UsbChargeSetting
             else
             {
                 bIsEnable = true;
-                currentPosition = position;
                 position = 0;
                 if (iLocLan == 600)
                 {
